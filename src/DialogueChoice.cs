@@ -331,7 +331,7 @@ namespace ORKFramework
 						List<GameObject> objects = this.baseEvent.GetActorObject(this.actorID);
 						if (objects.Count > 0)
 						{
-							this.playedAt = objects[0];
+							this.playedAt = TransformHelper.GetChildObject(this.childName, objects[0]);
 						}
 					}
 					else
@@ -395,6 +395,9 @@ namespace ORKFramework
 				}
 				if (this.atActorPosition)
 				{
+					// Enables the per-tick lookup in Tick, so the box attaches to the actor's object
+					// once it appears if it isn't found now.
+					this.checkActorObject = true;
 					List<GameObject> objects = this.baseEvent.GetActorObject(this.actorID);
 					for (int i = 0; i < objects.Count; i++)
 					{
@@ -403,9 +406,6 @@ namespace ORKFramework
 							this.box.BaseOffset = this.posOff;
 							this.shownAt = TransformHelper.GetChildObject(this.posChildName, objects[i]);
 							this.box.AtObject = this.shownAt;
-							// Enables the per-tick lookup in Tick so the box can reattach if
-							// shownAt is lost later.
-							this.checkActorObject = true;
 							break;
 						}
 					}

@@ -141,6 +141,8 @@ public class DialogueTests
 	public void SpeakerNamePortraitPlaceAndAudio()
 	{
 		GameObject speaker = new GameObject("Speaker");
+		GameObject voice = new GameObject("Voice");
+		voice.transform.SetParent(speaker.transform);
 		AudioClip clip = new AudioClip();
 		Texture portrait = new Texture();
 		DialogueChoice message = Dialogue(DialogueType.Message, "Hi");
@@ -153,6 +155,7 @@ public class DialogueTests
 		message.posOff = new Vector2(0, 2);
 		message.useAudio = true;
 		message.onSpeaker = true;
+		message.childName = "Voice";
 		EventStarter starter = Event("Speaker", message);
 		starter.startEvent.actors[0].portraits[1] = portrait;
 		starter.startEvent.audioClips.Add(clip);
@@ -168,11 +171,24 @@ public class DialogueTests
 		Frame(starter, 0.1f);
 		Assert.Same(head, box.AtObject);
 		Assert.Equal(2, box.BaseOffset.y);
-		AudioSource source = speaker.GetComponent<AudioSource>();
+		AudioSource source = voice.GetComponent<AudioSource>();
 		Assert.True(source.isPlaying);
 		Assert.Same(clip, source.clip);
 		Frame(starter, 0.1f, KeyCode.Return);
 		Assert.False(source.isPlaying);
+	}
+
+	[Fact]
+	public void AtActorPositionAttachesOnceTheActorsObjectAppears()
+	{
+		DialogueChoice message = Dialogue(DialogueType.Message, "Hi");
+		message.useSpeaker = true;
+		message.atActorPosition = true;
+		EventStarter starter = Start("Latecomer", message);
+		Frame(starter, 0.1f);
+		GameObject latecomer = new GameObject("Latecomer");
+		Frame(starter, 0.1f);
+		Assert.Same(latecomer, Boxes(starter)[0].AtObject);
 	}
 
 	[Fact]
