@@ -391,7 +391,7 @@ namespace ORKFramework
 			{
 				if (this.speakerPortrait && this.ownPortraitPosition)
 				{
-					((DialogueContent)this.box.Content).setPortraitPosition = this.portraitPosition;
+					this.box.Content.setPortraitPosition = this.portraitPosition;
 				}
 				if (this.atActorPosition)
 				{
