@@ -446,10 +446,10 @@ namespace ORKFramework
 			// stop other audio playing there.
 			if (this.stopAudio && this.playedAt != null)
 			{
-				AudioSource toPlay = this.playedAt.GetComponent<AudioSource>();
-				if (toPlay != null)
+				AudioSource audioSource = this.playedAt.GetComponent<AudioSource>();
+				if (audioSource != null)
 				{
-					toPlay.Stop();
+					audioSource.Stop();
 				}
 			}
 			// These conditions are the complement of the early StepFinished calls in Show, so the
