@@ -9,7 +9,7 @@ namespace ORKFramework
 	/// <summary>
 	/// A dialogue, which slowly displays a message.
 	/// A speaker can be used to display a portrait and the speaker's name.
-	/// Also it' possible to play an audio clip.
+	/// Also it's possible to play an audio clip.
 	/// </summary>
 	public class DialogueChoice : BaseData, IChoice, IChoiceSimple
 	{
@@ -167,7 +167,7 @@ namespace ORKFramework
 		[ORKEditorLayout("type", DialogueType.Choice, setDefault=true, defaultValue=false)]
 		public bool allowCancel;
 		/// <summary>
-		/// Next event step if the dialoge is canceled.
+		/// Next event step if the dialogue is canceled.
 		/// </summary>
 		[ORKEditorInfo(hide=true)]
 		[ORKEditorLayout("allowCancel", true, setDefault=true, defaultValue=-1, endCheckGroup=true)]
@@ -245,7 +245,7 @@ namespace ORKFramework
 		private BaseEvent baseEvent;
 
 		/// <summary>
-		/// Call's the dialogue tick's.
+		/// Calls the dialogue's tick.
 		/// </summary>
 		/// <returns><c>true</c>, if event should be paused, <c>false</c> otherwise.</returns>
 		/// <param name="origin">The GUIBox this dialogue is contained in.</param>
